@@ -128,6 +128,7 @@ namespace Maze {
                         HighlightNodesPaths();
                         
                         var name = gameObject.scene.name;
+                        LevelDataHelper.GetLevelDataByName(name).complete = true;
                         AnalyticsEvent.LevelComplete(name, new Dictionary<string, object> {
                             { "time_to_finish", Time.timeSinceLevelLoad }
                         });

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Shell
+{
+	[CreateAssetMenu]
+	public class BoolVariable : Variable<bool> {}
+}
