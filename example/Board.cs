@@ -1,5 +1,6 @@
 // Builds a level in code as its scene would hold it (scenes are Unity content, not written here):
 // tiles with a connector on each edge their paths reach, start tiles, and the Logic object.
+using System.Linq;
 using Maze;
 using UnityEngine;
 
@@ -40,9 +41,10 @@ public static class Board
 	}
 
 	/// <summary>
-	/// The level's Logic, over the start tiles built so far; title stands for its title prefab.
+	/// The level's Logic, over the start tiles built so far; title stands for its title prefab,
+	/// shown while titleTag is not disabled for the session.
 	/// </summary>
-	public static Logic Logic(bool scramble, GameObject title)
+	public static Logic Logic(bool scramble, GameObject title, string titleTag = "Title")
 	{
 		var go = new GameObject("Logic");
 		go.SetActive(false);
@@ -50,8 +52,21 @@ public static class Board
 		logic.StartNodes = Resources.Load<NodeCollection>("Collection Start Nodes");
 		logic.EnableScrambleOnAwake = scramble;
 		logic.TitlePrefab = title;
+		logic.TitleDisableTag = titleTag;
 		go.SetActive(true);
 		return logic;
+	}
+
+	/// <summary>
+	/// Runs frames until no tile is moving, then two more for Logic's fixed step to colour them.
+	/// </summary>
+	public static void Settle(params Node[] tiles)
+	{
+		do
+			Engine.Frame();
+		while (tiles.Any(t => !t.EnableInput));
+		Engine.Frame();
+		Engine.Frame();
 	}
 
 	static Node Inactive(string name, float x, float y, Node.MovimentType move, string collection)

@@ -25,7 +25,7 @@ var tiles = new[]
 };
 Board.Logic(true, new GameObject("Title"));
 Resources.Load<GameEvent>("Event Gameover").RegisterListener(() => Console.WriteLine("Level solved."));
-Settle();
+SettleAndPrint();
 
 string line;
 while ((line = Console.ReadLine()) != null)
@@ -38,17 +38,13 @@ while ((line = Console.ReadLine()) != null)
 	}
 	Console.WriteLine("> tap " + tile.name);
 	tile.OnPointerClick(new PointerEventData(EventSystem.current));
-	Settle();
+	SettleAndPrint();
 }
 
-// Runs frames until no tile is moving, then two more for Logic's fixed step, and prints the board.
-void Settle()
+// Runs frames until the tiles are still and coloured, and prints the board.
+void SettleAndPrint()
 {
-	do
-		Engine.Frame();
-	while (tiles.Any(t => !t.EnableInput));
-	Engine.Frame();
-	Engine.Frame();
+	Board.Settle(tiles);
 	foreach (var t in tiles)
 	{
 		var turn = t.transform.GetChild(0).localRotation;
