@@ -28,10 +28,11 @@ static class Host
 	// Sets a serialized field as the scene data would.
 	public static void Set(object target, string field, object value)
 	{
-		var type = target.GetType();
-		while (type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
-			type = type.BaseType;
-		type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+		FieldInfo info;
+		for (var type = target.GetType(); (info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) == null; type = type.BaseType)
+		{
+		}
+		info.SetValue(target, value);
 	}
 
 	// The analytics lines printed while the action runs.
