@@ -41,7 +41,7 @@ public static class Board
 	}
 
 	/// <summary>
-	/// The level's Logic, over the start tiles built so far; title stands for its title prefab,
+	/// The level's Logic, over the level's start tiles; title stands for its title prefab,
 	/// shown while titleTag is not disabled for the session.
 	/// </summary>
 	public static Logic Logic(bool scramble, GameObject title, string titleTag = "Title")

@@ -13,20 +13,21 @@ public class BoardTests
 	static readonly Vector3[] Horizontal = { Board.West, Board.East }, Vertical = { Board.North, Board.South };
 	int raised;
 
-	// Two red start tiles with a turn tile between them; vertical, it leaves them apart.
-	Node[] Row(string level, Vector3[] turn, bool scramble = false)
+	// Two red start tiles with a turn tile between them; vertical, it leaves them apart. B's colour
+	// id may lie past the palette, which wraps it. Logic stands first, so it starts before the tiles.
+	Node[] Row(string level, Vector3[] turn, bool scramble = false, int idB = 0)
 	{
 		Host.Load(level);
+		var title = new GameObject("Title");
+		title.AddComponent<DisableByTheRestOfTheSession>().DisableTag = level;
+		Board.Logic(scramble, title, level);
 		var tiles = new[]
 		{
 			Board.Start("A", 0, 0, 0, Board.East),
 			Board.Tile("Fixed", 1, 0, Node.MovimentType.None, Horizontal),
 			Board.Tile("Turn", 2, 0, Node.MovimentType.Turn, turn),
-			Board.Start("B", 3, 0, 0, Board.West),
+			Board.Start("B", 3, 0, idB, Board.West),
 		};
-		var title = new GameObject("Title");
-		title.AddComponent<DisableByTheRestOfTheSession>().DisableTag = level;
-		Board.Logic(scramble, title, level);
 		Resources.Load<GameEvent>("Event Gameover").RegisterListener(() => raised++);
 		return tiles;
 	}
@@ -41,7 +42,7 @@ public class BoardTests
 	{
 		Resources.Load<BoolVariable>("Bool Gameover").Value = true;
 		Node[] tiles = null;
-		var analytics = Host.Analytics(() => Board.Settle(tiles = Row("Level 2", Horizontal, true)));
+		var analytics = Host.Analytics(() => Board.Settle(tiles = Row("Level 2", Horizontal, true, 4)));
 
 		Assert.Equal(2, Object.FindObjectsOfType<DisableByTheRestOfTheSession>().Length);
 		Assert.Single(Object.FindObjectsOfType<Music>());

@@ -106,7 +106,9 @@ namespace Maze {
             internalTransform.SetParent(transform, true);
             
             // Connectors are gathered after the reparenting, so they are found under the internal
-            // transform; start tiles stamp their colour id on them at once.
+            // transform; start tiles stamp their colour id, wrapped into the palette, on them at
+            // once.
+            ValidateId();
             AvaliableConnectors = new List<Connector>(GetComponentsInChildren<Connector>());
             foreach(var item in AvaliableConnectors) {
                 item.Owner = this;
