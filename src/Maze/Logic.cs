@@ -75,7 +75,7 @@ namespace Maze {
             Physics2D.autoSimulation = false;
             Node.UseInstantAnimations = true;
             
-            while(attempt > 0) {
+            while(true) {
                 if(attempt <= 0) {
                     Debug.LogErrorFormat("[ERROR] [LOGIC] Could't scramble level {0}", gameObject.scene.name);
                     break;
