@@ -32,18 +32,16 @@ namespace Maze {
         void Start() {
             Music.BeginPlay();
             
-            var packageName = gameObject.scene.name;
+            var levelName = gameObject.scene.name;
             
-            var current = LevelDataHelper.GetLevelDataByName(packageName);
+            var current = LevelDataHelper.GetLevelDataByName(levelName);
             current.played = true;
             current.unlocked = true;
-            LevelDataHelper.SetCheckpoint(packageName);
+            LevelDataHelper.SetCheckpoint(levelName);
             
             // Resources
-            var props = Resources.Load<GameEvent>("Event Gameover");
-            gameoverEvent = props;
-            var condition = Resources.Load<BoolVariable>("Bool Gameover");
-            gameoverBool = condition;
+            gameoverEvent = Resources.Load<GameEvent>("Event Gameover");
+            gameoverBool = Resources.Load<BoolVariable>("Bool Gameover");
             commonNodes = Resources.Load<NodeCollection>("Collection Common Nodes");
             
             // Scramble board
@@ -56,9 +54,9 @@ namespace Maze {
             
             SetupNodesPaths();
             
-            (gameoverBool as Variable<bool>).Value = false;
+            gameoverBool.Value = false;
             
-            AnalyticsEvent.LevelStart(packageName);
+            AnalyticsEvent.LevelStart(levelName);
         }
         
         void OnEnable() {
@@ -66,7 +64,7 @@ namespace Maze {
         }
 
         void AutoScramble() {
-            System.Random seed = new System.Random(Seed);
+            System.Random random = new System.Random(Seed);
             
             var nodes = FindObjectsOfType<Node>();
             int attempt = 8;
@@ -84,10 +82,10 @@ namespace Maze {
                 attempt--;
                 
                 var count = nodes.Length;
-                var interactions = seed.Next(count, count * 2);
+                var interactions = random.Next(count, count * 2);
                 for(int i = 0; i < interactions; ++i) {
-                    var random = seed.Next(0, count);
-                    nodes[random].Interact();
+                    var index = random.Next(0, count);
+                    nodes[index].Interact();
                 }
                 
                 Physics2D.Simulate(Time.fixedDeltaTime);
@@ -123,7 +121,7 @@ namespace Maze {
                     #endif
                     
                     if(IsOverConditionMet()) {
-                        (gameoverBool as Variable<bool>).Value = true;
+                        gameoverBool.Value = true;
                         gameoverEvent.Raise();
                         HighlightNodesPaths();
                         
@@ -232,22 +230,22 @@ namespace Maze {
         bool IsOverConditionMet() {
             Debug.Log("[DEBUG] [LOGIC] Verifying if the game over condition is met");
             
-            var paths = new Dictionary<int, Queue<Node>>();
+            var startNodesById = new Dictionary<int, Queue<Node>>();
             foreach(var item in StartNodes) {
-                Queue<Node> first;
-                if(!paths.TryGetValue(item.Id, out first)) {
-                    first = new Queue<Node>();
-                    paths[item.Id] = first;
+                Queue<Node> nodes;
+                if(!startNodesById.TryGetValue(item.Id, out nodes)) {
+                    nodes = new Queue<Node>();
+                    startNodesById[item.Id] = nodes;
                 }
-                first.Enqueue(item);
+                nodes.Enqueue(item);
             }
             
             var solved = true;
-            foreach(var item in paths) {
-                var first = item.Value;
-                while(first.Count >= 1) {
-                    var self = first.Dequeue();
-                    foreach(var other in first) {
+            foreach(var item in startNodesById) {
+                var nodes = item.Value;
+                while(nodes.Count >= 1) {
+                    var self = nodes.Dequeue();
+                    foreach(var other in nodes) {
                         if(!self.IsConnectedWith(other)) {
                             solved = false;
                             break;
