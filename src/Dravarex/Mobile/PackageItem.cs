@@ -1,4 +1,3 @@
-using Dravarex.Mobile;
 using Shell;
 using System.Collections.Generic;
 using TMPro;
@@ -83,7 +82,7 @@ namespace Dravarex.Mobile
         m_ProgressTextAlt.text = t;
         // Only reached when at least one level was played, which needs sceneCount > 0, so complete
         // is set and s is at least 1; e.g. 3 of 4 done gives "3/4" and 0.75.
-        m_ProgressBar.fillAmount = (float)c / (float)s;
+        m_ProgressBar.fillAmount = (float)c / s;
       }
       else
       {
