@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-4: start, turn, swap and solve, on boards built as a level scene holds them.
+/// Start, turn, swap and solve, on boards built as a level scene holds them.
 /// </summary>
 public class BoardTests
 {

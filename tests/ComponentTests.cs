@@ -12,9 +12,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 5-15, each started from its message or its button's handler.
+/// The components around the board, each started from its message or its button's handler.
 /// </summary>
-public class JobTests
+public class ComponentTests
 {
 	static T Add<T>(string name) where T : Component
 	{
