@@ -125,14 +125,14 @@ namespace Maze {
                         gameoverEvent.Raise();
                         HighlightNodesPaths();
                         
-                        var name = gameObject.scene.name;
-                        LevelDataHelper.GetLevelDataByName(name).complete = true;
-                        AnalyticsEvent.LevelComplete(name, new Dictionary<string, object> {
+                        var levelName = gameObject.scene.name;
+                        LevelDataHelper.GetLevelDataByName(levelName).complete = true;
+                        AnalyticsEvent.LevelComplete(levelName, new Dictionary<string, object> {
                             { "time_to_finish", Time.timeSinceLevelLoad }
                         });
                          
                         string nextLevelName;
-                        if(PackageDataHelper.GetNextLevel(name, out nextLevelName)) {
+                        if(PackageDataHelper.GetNextLevel(levelName, out nextLevelName)) {
                             LevelDataHelper.SetCheckpoint(nextLevelName);
                         } else {
                             LevelDataHelper.ClearCheckpoint();
